@@ -121,7 +121,7 @@ namespace TalriRio
         {
             ReportAddIn = AddIn ? "Yes" : "No";
 
-            if (VarQty2 != 0 || VarValue2 != 0)
+            if (CountQty2 != 0 || CountEntered2)
             {
                 ReportCountById = Checker2Id;
                 ReportCountByName = Checker2Name;
@@ -129,7 +129,7 @@ namespace TalriRio
                 ReportCountEntered = CountEntered2 ? "Yes" : "No";
                 ReportCountTs = CountTs2 != null ? DateTime.Parse(CountTs2) : DateTime.Parse("1900-01-01");
             }
-            else if (VarQty1 != 0 || VarValue1 != 0)
+            else if (CountQty1 != 0 || CountEntered1)
             {
                 ReportCountById = Checker1Id;
                 ReportCountByName = Checker1Name;

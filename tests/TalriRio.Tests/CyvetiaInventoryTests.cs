@@ -79,32 +79,35 @@ namespace TalriRio.Tests
         }
 
         [Fact]
-        public void RecalculateReport_TakesTheRecountThatShowsAVariance()
+        public void RecalculateReport_TakesTheLatestRecountEvenWithNoVariance()
         {
             var line = new CyvetiaInventory
             {
                 StockQty = 10, StockValue = 50,
                 CountByName = "Ana", CountQty = 9, CountTs = "2026-12-01 08:00:00",
                 Checker1Name = "Ben", CountQty1 = 10, CountTs1 = "2026-12-01 09:00:00",
-                Checker2Name = "Cy", CountQty2 = 8, CountEntered2 = true, CountTs2 = "2026-12-01 10:00:00",
+                Checker2Name = "Cy", CountQty2 = 10, CountEntered2 = true, CountTs2 = "2026-12-01 10:00:00",
             };
             for (var level = 0; level <= 2; level++) line.RecalculateVarianceLevel(level);
             line.RecalculateReport();
-            Assert.Equal(("Cy", 8m, "Yes", new DateTime(2026, 12, 1, 10, 0, 0), "No"),
+            Assert.Equal(("Cy", 10m, "Yes", new DateTime(2026, 12, 1, 10, 0, 0), "No"),
                 (line.ReportCountByName, line.ReportCountQty, line.ReportCountEntered, line.ReportCountTs, line.ReportAddIn));
+
+            line.CountQty2 = 0;
+            line.CountEntered2 = false;
+            line.RecalculateVarianceLevel(2);
+            line.RecalculateReport();
+            Assert.Equal(("Ben", 10m, "No", new DateTime(2026, 12, 1, 9, 0, 0)),
+                (line.ReportCountByName, line.ReportCountQty, line.ReportCountEntered, line.ReportCountTs));
         }
 
         [Fact]
-        public void RecalculateReport_FallsBackToRecount1ThenTheOriginal()
+        public void RecalculateReport_FallsBackToTheOriginalCount()
         {
-            var line = new CyvetiaInventory { AddIn = true, CountByName = "Ana", CountQty = 9, Checker1Name = "Ben", CountQty1 = 7, VarValue1 = 1 };
+            var line = new CyvetiaInventory { AddIn = true, CountByName = "Ana", CountQty = 9 };
             line.RecalculateReport();
-            Assert.Equal(("Ben", 7m, "No", new DateTime(1900, 1, 1), "Yes"),
+            Assert.Equal(("Ana", 9m, "No", new DateTime(1900, 1, 1), "Yes"),
                 (line.ReportCountByName, line.ReportCountQty, line.ReportCountEntered, line.ReportCountTs, line.ReportAddIn));
-
-            line.VarValue1 = 0;
-            line.RecalculateReport();
-            Assert.Equal(("Ana", 9m, new DateTime(1900, 1, 1)), (line.ReportCountByName, line.ReportCountQty, line.ReportCountTs));
         }
 
         [Fact]
