@@ -216,18 +216,5 @@ namespace TalriRio
         // Totals
         public decimal EffectiveVarianceQty { get; set; }
         public decimal EffectiveVarianceValue { get; set; }
-
-        public CyvetiaInventoryStats()
-        {
-            OriginalEntriesCount = 0;
-            AddInCount = 0; TotalEntries = 0;
-            CountInProgress = 0; CountCompleted = 0; VarianceLines = 0;
-            VarianceQty = 0; VarianceValue = 0;
-            Recount1InProgress = 0; Recount1Completed = 0; Recount1VarianceLines = 0;
-            Recount1VarianceQty = 0; Recount1VarianceValue = 0;
-            Recount2InProgress = 0; Recount2Completed = 0; Recount2VarianceLines = 0;
-            Recount2VarianceQty = 0; Recount2VarianceValue = 0;
-            EffectiveVarianceQty = 0; EffectiveVarianceValue = 0;
-        }
     }
 }
